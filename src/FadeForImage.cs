@@ -1,0 +1,45 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Плавная проявка плоских Canvas-объектов (Image объекты).
+/// Добавлен к Панелям и Кнопкам.
+/// </summary>
+public class FadeForImage : MonoBehaviour
+{
+    Image rend;
+    void Start()
+    {
+        rend = gameObject.GetComponent<Image>();
+        Color objectColor = new Color();
+        // The colour is taken from the material, but only the alpha is faded. The result is
+        // written to Image.color.
+        objectColor = rend.material.color;
+        float fadeAmount = 0;
+        objectColor.a = fadeAmount;
+        // The image is transparent from Start until StartFading is called.
+        rend.color = objectColor;
+    }
+
+    IEnumerator FadeIn()
+    {
+        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        {
+            // Each step re-reads the material colour and sets only its alpha on the Image.
+            Color objectColor = rend.material.color;
+            objectColor.a = ft;
+            rend.color = objectColor;
+            yield return new WaitForSeconds(.05f);
+        }
+    }
+
+    public void StartFading()
+    {
+        // The Image is enabled here, so it can be kept disabled in the scene until the fade
+        // begins.
+        rend.enabled = true;
+        StartCoroutine("FadeIn");
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Плавная проявка спрайтов(декораций).
+/// Добавлен к Закрывающей панели (EndBox).
+/// </summary>
+public class FadeForObject : MonoBehaviour
+{
+    SpriteRenderer rend;
+    void Start()
+    {
+        rend = gameObject.GetComponent<SpriteRenderer>();
+        // Unlike the Image variant, this one changes the material's colour and not the renderer's
+        // colour.
+        Color objectColor = rend.material.color;
+        float fadeAmount = 0;
+        objectColor.a = fadeAmount;
+        rend.material.color = objectColor;
+    }
+
+    IEnumerator FadeIn()
+    {
+        // About one second: alpha rises in 0.05 steps every 0.05 s.
+        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        {
+            Color objectColor = rend.material.color;
+            objectColor.a = ft;
+            rend.material.color = objectColor;
+            yield return new WaitForSeconds(.05f);
+        }
+    }
+
+    public void StartFading()
+    {
+        // The coroutine is started by name, so it must match the method name.
+        StartCoroutine("FadeIn");
+    }
+}

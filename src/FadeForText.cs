@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Плавная проявка текста.
+/// Добавлен к тексту, который должен быть в Канвасе и под его Панелью.
+/// Ради корректности плавной проявки было проще убрать TextMeshPro с текста.
+/// </summary>
+public class FadeForText : MonoBehaviour
+{
+    Text txt;
+    void Start()
+    {
+        // This uses the object named "congrats" and not its own component, so that object must
+        // exist in the scene.
+        txt = GameObject.Find("congrats").GetComponent<Text>();
+        Color objectColor = new Color();
+        objectColor = txt.material.color;
+        float fadeAmount = 0;
+        objectColor.a = fadeAmount;
+        // The alpha is set on the text material, which is why the text must be a plain Text and
+        // not TextMeshPro.
+        txt.material.color = objectColor;
+    }
+
+    IEnumerator FadeIn()
+    {
+        // About one second: alpha rises in 0.05 steps every 0.05 s.
+        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        {
+            Color objectColor = txt.material.color;
+            objectColor.a = ft;
+            txt.material.color = objectColor;
+            yield return new WaitForSeconds(.05f);
+        }
+    }
+
+    public void StartFading()
+    {
+        StartCoroutine("FadeIn");
+    }
+}

@@ -19,7 +19,7 @@ public class LivesKeep : MonoBehaviour
     {
         // There is no lower bound here. The level ends when transition sees 0.
         lives -= 1;
-        // Sprites are mapped as 3 → lives2, 2 → lives4, 1 → lives3. At 0 the sprite is left
+        // Sprites are mapped as 3 → lives2, 2 → lives3, 1 → lives4. At 0 the sprite is left
         // unchanged.
         if (lives == 3)
         {
@@ -27,11 +27,11 @@ public class LivesKeep : MonoBehaviour
         }
         else if (lives == 2)
         {
-            GetComponent<SpriteRenderer>().sprite = lives4;
+            GetComponent<SpriteRenderer>().sprite = lives3;
         }
         if (lives == 1)
         {
-            GetComponent<SpriteRenderer>().sprite = lives3;
+            GetComponent<SpriteRenderer>().sprite = lives4;
         }
 
     }

@@ -54,8 +54,11 @@ public class transition : MonoBehaviour
         is_end = false;
         GameObject box_scr = GameObject.Find("endBox");
         box_c = box_scr.GetComponent<SpriteRenderer>();
+        box_fade = box_scr.GetComponent<FadeForObject>();
         GameObject text_scr = GameObject.Find("congrats");
         end_t = text_scr.GetComponent<Text>();
+        text_fade = text_scr.GetComponent<FadeForText>();
+        but_fade = GameObject.Find("Next Level").GetComponent<FadeForImage>();
         GameObject ball_scr = GameObject.Find("ball");
         in_ball = ball_scr.GetComponent<ball>();
     }
@@ -141,7 +144,10 @@ public class transition : MonoBehaviour
         end_t.text = card;
         // The box appears 0.5 s after the ending, once it is set to full alpha.
         Invoke("ShowBox", 0.5f);
-        
+        box_fade.StartFading();
+        text_fade.StartFading();
+        but_fade.StartFading();
+
         // Destroying the ball freezes the block count and stops further lives being lost.
         Destroy(GameObject.Find("ball"));
     }

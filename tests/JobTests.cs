@@ -81,6 +81,14 @@ public class JobTests
         Run(frame);
     }
 
+    // the end box, the remark and Next Level
+    static readonly Func<float>[] alphas =
+    {
+        () => Get<SpriteRenderer>("endBox").material.color.a,
+        () => Get<Text>("congrats").material.color.a,
+        () => Get<Image>("Next Level").color.a,
+    };
+
     static string[] Remarks(string list) =>
         (string[])typeof(transition).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get<transition>("endBox"));
 
@@ -227,11 +235,19 @@ public class JobTests
         Assert.Contains(Card, Remarks("deaths"));
         Assert.False(Get<Button>("Next Level").interactable);
         Assert.Null(GameObject.Find("ball"));
-        Run(1.5f);
+        // fading in, the box and the remark shown at 0.5 s, and all there a second later
+        Run(0.3f);
+        Assert.All(alphas, alpha => Assert.InRange(alpha(), 0.1f, 0.5f));
+        var shown = new float[2];
+        for (int n = 0; n < 15; n++)
+        {
+            Run(frame);
+            shown = new[] { Math.Max(shown[0], alphas[0]()), Math.Max(shown[1], alphas[1]()) };
+        }
+        Assert.Equal(new float[] { 1, 1 }, shown);
+        Run(0.9f);
+        Assert.All(alphas, alpha => Assert.InRange(alpha(), 0.9f, 1));
         Assert.True(Get<Image>("Next Level").enabled);
-        Assert.InRange(Get<Image>("Next Level").color.a, 0.9f, 1);
-        Assert.InRange(Get<SpriteRenderer>("endBox").material.color.a, 0.9f, 1);
-        Assert.InRange(Get<Text>("congrats").material.color.a, 0.9f, 1);
     }
 
     [Fact]
@@ -284,12 +300,6 @@ public class JobTests
         Get<Text>("RestartText").material.color = new Color(1, 1, 1, 0);
         Run(frame);
         Assert.Equal(1, Get<Text>("RestartText").material.color.a);
-        Func<float>[] alphas =
-        {
-            () => Get<SpriteRenderer>("endBox").material.color.a,
-            () => Get<Text>("congrats").material.color.a,
-            () => Get<Image>("Next Level").color.a,
-        };
         Assert.All(alphas, alpha => Assert.Equal(0, alpha()));
         foreach (var name in new[] { "endBox", "congrats", "Next Level" }) GameObject.Find(name).SendMessage("StartFading");
         Run(0.5f);

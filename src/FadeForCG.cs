@@ -22,12 +22,11 @@ public class FadeForCG : MonoBehaviour
 
     IEnumerator FadeIn()
     {
-        // Twenty steps of 0.05 every 0.05 s give about one second. Float accumulation can leave
-        // the last step just below 1.
-        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        // Twenty steps of 0.05 every 0.05 s give about one second.
+        for (int step = 1; step <= 20; step++)
         {
             float alpha = rend.alpha;
-            alpha = ft;
+            alpha = step * 0.05f;
             rend.alpha = alpha;
             yield return new WaitForSeconds(.05f);
         }

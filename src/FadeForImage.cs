@@ -25,11 +25,11 @@ public class FadeForImage : MonoBehaviour
 
     IEnumerator FadeIn()
     {
-        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        for (int step = 1; step <= 20; step++)
         {
             // Each step re-reads the material colour and sets only its alpha on the Image.
             Color objectColor = rend.material.color;
-            objectColor.a = ft;
+            objectColor.a = step * 0.05f;
             rend.color = objectColor;
             yield return new WaitForSeconds(.05f);
         }

@@ -28,10 +28,10 @@ public class FadeForText : MonoBehaviour
     IEnumerator FadeIn()
     {
         // About one second: alpha rises in 0.05 steps every 0.05 s.
-        for (float ft = 0.05f; ft <= 1; ft += 0.05f)
+        for (int step = 1; step <= 20; step++)
         {
             Color objectColor = txt.material.color;
-            objectColor.a = ft;
+            objectColor.a = step * 0.05f;
             txt.material.color = objectColor;
             yield return new WaitForSeconds(.05f);
         }

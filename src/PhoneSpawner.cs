@@ -67,7 +67,8 @@ public class PhoneSpawner : MonoBehaviour
 
     void SpawnBuff()
     {
-        Instantiate(phone, GeneratePosition(), Spawn.rotation);
+        // The copy's own spawner is turned off, so only this one schedules power-ups.
+        Instantiate(phone, GeneratePosition(), Spawn.rotation).GetComponent<PhoneSpawner>().enabled = false;
             
     }
 }

@@ -45,6 +45,8 @@ public class QuesSpawner : MonoBehaviour
         Debug.Log("block spawning");
         Rigidbody2D block_info = Instantiate(block, GeneratePositionX(), Spawn.rotation);
         Debug.Log("spawned!");
+        // The copy carries this spawner too: it is turned off, so only this one goes on spawning.
+        block_info.GetComponent<QuesSpawner>().enabled = false;
         Transform block_parent = GameObject.Find("question_blocks").transform;
         // Parenting under question_blocks makes the new block count in ball.count and break in one
         // hit.

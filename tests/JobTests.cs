@@ -194,6 +194,10 @@ public class JobTests
         Vector3 phone = Get<Transform>("phoneBuff(Clone)").position;
         Assert.Equal(-3.79f, phone.y);
         Assert.InRange(Math.Abs(phone.x), 2.5f, 4.3f);
+        // the copy schedules no power-up of its own, even with the ball in the lower half
+        GameObject.Find("ball").transform.position = new Vector2(0, -2);
+        Run(6);
+        Assert.Null(GameObject.Find("phoneBuff(Clone)(Clone)"));
         Hit("player", "phoneBuff(Clone)");
         Assert.Equal("phone_ball", Get<SpriteRenderer>("ball").sprite.name);
         Hit("ball", "t1");
@@ -213,6 +217,9 @@ public class JobTests
         Assert.Equal("question_blocks", trap.parent.name);
         // the first collider near its cell is the trap itself: no other was there before it
         Assert.Same(trap.GetComponent<Collider2D>(), Physics2D.OverlapCircle(new Vector2(trap.position.x, trap.position.y), 0.4f));
+        // the copy spawns no blocks of its own: one more in the next interval, not two
+        Run(10);
+        Assert.Equal(8, Get<ball>("ball").count);
     }
 
     [Fact]

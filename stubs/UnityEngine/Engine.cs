@@ -26,13 +26,13 @@ namespace UnityEngine
         {
             time += seconds;
             foreach (var b in All<MonoBehaviour>().Where(b => !b.awoken)) { b.awoken = true; Call(b, "Awake"); }
-            foreach (var b in All<MonoBehaviour>().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
+            foreach (var b in All<MonoBehaviour>().Where(b => b.enabled && !b.started)) { b.started = true; Call(b, "Start"); }
             foreach (var body in All<Rigidbody2D>())
             {
                 var p = body.transform.position;
                 body.transform.position = new Vector3(p.x + body.velocity.x * seconds, p.y + body.velocity.y * seconds, p.z);
             }
-            foreach (var b in All<MonoBehaviour>()) Call(b, "Update");
+            foreach (var b in All<MonoBehaviour>().Where(b => b.enabled)) Call(b, "Update");
             foreach (var i in invokes.Where(i => i.at <= time).ToList()) { invokes.Remove(i); Call(i.b, i.method); }
             foreach (var c in coroutines.Where(c => c.at <= time).ToList()) { coroutines.Remove(c); Resume(c.b, c.e); }
             foreach (var g in doomed) Remove(g);

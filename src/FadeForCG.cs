@@ -14,10 +14,8 @@ public class FadeForCG : MonoBehaviour
         rend = GetComponent<CanvasGroup>();
 
         // делаем полностью прозрачным
-        float alpha = rend.alpha;
         // The group starts invisible until StartFading is called.
-        alpha = 0.0f;
-        rend.alpha = alpha;
+        rend.alpha = 0.0f;
     }
 
     IEnumerator FadeIn()
@@ -25,9 +23,7 @@ public class FadeForCG : MonoBehaviour
         // Twenty steps of 0.05 every 0.05 s give about one second.
         for (int step = 1; step <= 20; step++)
         {
-            float alpha = rend.alpha;
-            alpha = step * 0.05f;
-            rend.alpha = alpha;
+            rend.alpha = step * 0.05f;
             yield return new WaitForSeconds(.05f);
         }
     }

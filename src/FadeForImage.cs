@@ -13,12 +13,10 @@ public class FadeForImage : MonoBehaviour
     void Start()
     {
         rend = gameObject.GetComponent<Image>();
-        Color objectColor = new Color();
         // The colour is taken from the material, but only the alpha is faded. The result is
         // written to Image.color.
-        objectColor = rend.material.color;
-        float fadeAmount = 0;
-        objectColor.a = fadeAmount;
+        Color objectColor = rend.material.color;
+        objectColor.a = 0;
         // The image is transparent from Start until StartFading is called.
         rend.color = objectColor;
     }

@@ -15,8 +15,7 @@ public class FadeForObject : MonoBehaviour
         // Unlike the Image variant, this one changes the material's colour and not the renderer's
         // colour.
         Color objectColor = rend.material.color;
-        float fadeAmount = 0;
-        objectColor.a = fadeAmount;
+        objectColor.a = 0;
         rend.material.color = objectColor;
     }
 

@@ -16,10 +16,8 @@ public class FadeForText : MonoBehaviour
         // This uses the object named "congrats" and not its own component, so that object must
         // exist in the scene.
         txt = GameObject.Find("congrats").GetComponent<Text>();
-        Color objectColor = new Color();
-        objectColor = txt.material.color;
-        float fadeAmount = 0;
-        objectColor.a = fadeAmount;
+        Color objectColor = txt.material.color;
+        objectColor.a = 0;
         // The alpha is set on the text material, which is why the text must be a plain Text and
         // not TextMeshPro.
         txt.material.color = objectColor;

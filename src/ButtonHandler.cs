@@ -16,7 +16,6 @@ public class ButtonHandler : MonoBehaviour
 
     public void Restart()
     {
-        Scene scene = SceneManager.GetActiveScene();
         // The persistent health object is removed so the reloaded level creates a fresh one with 4
         // lives.
         Destroy(GameObject.Find("health"));

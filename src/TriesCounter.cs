@@ -22,6 +22,6 @@ public class TriesCounter : MonoBehaviour
     private void Awake()
     {
         // The object is kept across scene loads so ButtonHandler can add tries between levels.
-        DontDestroyOnLoad(transform.gameObject);
+        DontDestroyOnLoad(gameObject);
     }
 }

@@ -138,7 +138,7 @@ public class ball : MonoBehaviour
 	void NormalBehavior()
 	{
 		// A block is recognised by its grandparent being named "blocks".
-		if (c_parent.transform.parent.name == "blocks" )
+		if (c_parent.parent.name == "blocks" )
 		{  
 			// при столкновении с блоком
 			if (c_parent.name == "question_blocks")
@@ -168,7 +168,7 @@ public class ball : MonoBehaviour
 	void PhoneBehavior()
 	{
 		// With the phone power-up, any block breaks in one hit, cracked or not.
-		if (c_parent.transform.parent.name == "blocks")
+		if (c_parent.parent.name == "blocks")
 		{
 			Destroy(c_object);
 			count -= 1;

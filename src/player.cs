@@ -19,7 +19,6 @@ public class player : MonoBehaviour
         
         GameObject trans_scr = GameObject.Find("endBox");
         trans = trans_scr.GetComponent<transition>();
-        var ball = GameObject.Find("ball");
         is_end = false;
         GameObject spawn_scr = GameObject.Find("phoneBuff");
         spawner = spawn_scr.GetComponent<PhoneSpawner>();

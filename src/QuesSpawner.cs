@@ -43,7 +43,7 @@ public class QuesSpawner : MonoBehaviour
     void SpawnQuestion()
     {
         Debug.Log("block spawning");
-        Rigidbody2D block_info = Instantiate(block, GeneratePositionX(), Spawn.rotation);
+        Rigidbody2D block_info = Instantiate(block, GeneratePosition(), Spawn.rotation);
         Debug.Log("spawned!");
         // The copy carries this spawner too: it is turned off, so only this one goes on spawning.
         block_info.GetComponent<QuesSpawner>().enabled = false;
@@ -57,11 +57,11 @@ public class QuesSpawner : MonoBehaviour
     /// <summary>
     /// генерация позиции
     /// </summary>
-    private Vector2 GeneratePositionX()
+    private Vector2 GeneratePosition()
     {
         float pos_x = -10f;
-        float pos_x2 = -10f;
-        List<List<float>> vals = new List<List<float>> { };
+        float pos_y = -10f;
+        List<List<float>> vals = new List<List<float>>();
         // The grid steps 0.5 units: x from -5.2 up to about 5.1, and y from -1.4 up to about 3.1.
         for (float posx = -5.2f; posx < 5.2f; posx += 0.5f)
         {
@@ -70,10 +70,7 @@ public class QuesSpawner : MonoBehaviour
                 // Only cells with no collider within radius are candidates.
                 if (!Physics2D.OverlapCircle(new Vector2(posx, posy), radius))
                 {
-                    List<float> val = new List<float> { };
-                    val.Add(posx);
-                    val.Add(posy);
-                    vals.Add(val);
+                    vals.Add(new List<float> { posx, posy });
                 }
             }
         }
@@ -81,17 +78,17 @@ public class QuesSpawner : MonoBehaviour
         {
             int ind = Random.Range(0, vals.Count);
             pos_x = vals[ind][0];
-            pos_x2 = vals[ind][1];
+            pos_y = vals[ind][1];
         }
 
 
         Debug.Log ("calculating position");
         // The value -10 marks that no free cell was found. The block is then placed at the fixed
         // point (-6, 5).
-        if (pos_x == -10.0f && pos_x2 == -10.0f)
+        if (pos_x == -10.0f && pos_y == -10.0f)
         {
             return new Vector2(-6f, 5f);
         }
-        else return new Vector2(pos_x, pos_x2);
+        else return new Vector2(pos_x, pos_y);
     }
 }

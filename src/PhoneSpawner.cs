@@ -40,8 +40,8 @@ public class PhoneSpawner : MonoBehaviour
             last_despawned = false;
             // The integer overload of Random.Range excludes maxt, so the delay is mint to maxt-1
             // seconds.
-            int randomNumber = Random.Range(mint, maxt);
-            Invoke("SpawnBuff", randomNumber);
+            int delay = Random.Range(mint, maxt);
+            Invoke("SpawnBuff", delay);
         }
     }
 
@@ -55,12 +55,12 @@ public class PhoneSpawner : MonoBehaviour
         // paddle.
         float left_border_right = player.transform.position.x - player.transform.lossyScale.x / 2 - 2f;  // местоположение игрока смещено на половину размера
         float right_border_left = player.transform.position.x + player.transform.lossyScale.x / 2 + 2f;
-        float[] limit_left = { left_border_right, right_border_left };
-        float[] limit_right = { -4.3f, 4.3f };  // границы спавна
+        float[] limit_player = { left_border_right, right_border_left };
+        float[] limit_field = { -4.3f, 4.3f };  // границы спавна
         int side = Random.Range(0, 2);
         // Side 0 spans -4.3 to the left gap, and side 1 spans the right gap to 4.3. With the
         // paddle at x 0 and width 1, these are -4.3..-2.5 or 2.5..4.3.
-        float pos_x = Random.Range(limit_right[side], limit_left[side]);
+        float pos_x = Random.Range(limit_field[side], limit_player[side]);
         pos_y = -3.79f;
         return new Vector2(pos_x, pos_y);
     }

@@ -97,8 +97,7 @@ public class ball : MonoBehaviour
 	{
 		// Генерация угла
 		System.Random rnd = new System.Random();
-		int randomNumber = rnd.Next(-3, 3);    // угол начальной скорости для горизонтального движения
-		return randomNumber;
+		return rnd.Next(-3, 3);    // угол начальной скорости для горизонтального движения
 	}
 
 	void OnCollisionEnter2D(Collision2D col)

@@ -96,16 +96,16 @@ public class transition : MonoBehaviour
         if (SceneManager.GetActiveScene().buildIndex == 7)   
         {
             int tries = GameObject.Find("tries_counter").GetComponent<TriesCounter>().tries;
-            string char1 = "";
+            string preposition = "";
             // In Russian, "со" goes before "2-й" and "с" before the other numbers.
             if (tries == 2)
             {
-                char1 = "со";
+                preposition = "со";
             } else
             {
-                char1 = "с";
+                preposition = "с";
             }
-            card = "Что ж! Поздравляю, вы свободны. И всего-то " + char1 + " " + tries + "-й попытки!";
+            card = "Что ж! Поздравляю, вы свободны. И всего-то " + preposition + " " + tries + "-й попытки!";
             // The restart button text is changed only in this final scene.
             GameObject.Find("RestartText").GetComponent<Text>().text = "Все равно уйти на пересдачу (??)";
             SetDeathButtons();
@@ -133,9 +133,9 @@ public class transition : MonoBehaviour
         objectColor.a = 1;
         box_c.material.color = objectColor;
 
-        Color objectColor1 = end_t.material.color;
-        objectColor1.a = 1;
-        end_t.material.color = objectColor1;
+        Color textColor = end_t.material.color;
+        textColor.a = 1;
+        end_t.material.color = textColor;
     }
 
     void EndScene(string card)
